@@ -105,7 +105,7 @@ p.rig.velocity = Vector3.one;
 p.SendMessage("OnColliderStay", new Collision{ gameObject = s.horse });
 p.setboost(2);
 Job(14, "sensing: agent to " + p.nav.destination + ", ahead " + p.hit_forward_obj.name + ", on ground " + p.OnGroud
-	+ ", sees player " + b.check_player(s.horse.transform.position + Vector3.up, Vector3.up * -1 + (p.transform.position - s.horse.transform.position))
+	+ ", sees player " + p.check_player(s.horse.transform.position + Vector3.up, p.transform.position - s.horse.transform.position)
 	+ ", info " + p.info + ", touched " + touched + ", ground normal " + p.surfaceNormal + ", horse stops rigidbody " + p.rig.velocity
 	+ ", action atk " + p.select_action("atk") + " no " + p.select_action("no") + ", boost " + p.boost);
 

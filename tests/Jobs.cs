@@ -23,7 +23,8 @@ public class Jobs {
 		Assert.Equal("weapon(Clone)", p.stuffpos.transform.GetChild(0).name);
 		Assert.Equal("weapon(Clone)", b.stuffpos.transform.GetChild(0).name);
 		Assert.Equal("skill(Clone)", p.transform.GetChild(1).name);
-		Assert.Equal("fake_targetplayer", p.fake_target.name);
+		Assert.Equal(p.fake_target.gameObject, p.Target);
+		Assert.Equal(0, p.Target.transform.position.y);
 	}
 
 	[Fact]
@@ -67,6 +68,10 @@ public class Jobs {
 		s.ball_game.controler = b;
 		Scene.Run(0.02f);
 		Assert.Equal(s.ball_game.equip[0].goal.gameObject, b.Target);
+		p.auto_target = true;
+		p.Target = null;
+		Scene.Run(0.02f);
+		Assert.Contains(p.Target, new[]{ b.gameObject, boss.gameObject });
 	}
 
 	[Fact]
