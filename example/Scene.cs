@@ -70,7 +70,7 @@ public class Scene {
 
 	// Unity's frames, at 50 a second
 	public static void Run(float seconds){
-		for(int i = 0; i < Mathf.Clamp(seconds * 50, 1, 100000); i++){
+		for(int i = 0; i < System.Math.Round(seconds * 50); i++){
 			PlayerLoop.Frame(0.02f);
 		}
 	}

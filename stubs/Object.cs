@@ -23,7 +23,7 @@ namespace UnityEngine {
 			g.active = true;
 			g.transform.position = position;
 			g.transform.rotation = rotation;
-			foreach (MonoBehaviour b in g.Tree().SelectMany(c => c.comps.OfType<MonoBehaviour>()).ToList()) b.Call("Awake");
+			foreach (MonoBehaviour b in g.Tree().SelectMany(k => k.comps.OfType<MonoBehaviour>()).ToList()) b.Call("Awake");
 			return g;
 		}
 

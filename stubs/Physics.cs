@@ -85,7 +85,7 @@ namespace UnityEngine {
 				Vector3 l = tr.InverseTransformPoint(p) - b.center, h = b.size / 2;
 				l = new Vector3(Mathf.Clamp(l.x, -h.x, h.x), Mathf.Clamp(l.y, -h.y, h.y), Mathf.Clamp(l.z, -h.z, h.z));
 				return Vector3.Distance(tr.TransformPoint(l + b.center), p) <= radius;
-			}).Select(b => new RaycastHit { collider = b, point = b.transform.position }).ToArray();
+			}).Select(b => new RaycastHit { collider = b }).ToArray();
 		}
 	}
 
