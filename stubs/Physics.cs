@@ -14,8 +14,7 @@ namespace UnityEngine {
 
 		// Where the ray enters the box (it moves and scales with its transform); a ray that starts inside does not hit it.
 		internal bool Enter(Vector3 o, Vector3 d, out float t, out Vector3 normal) {
-			Vector3 s = transform.lossyScale, lo = transform.InverseTransformPoint(o) - center;
-			Vector3 ld = Vector3.Scale(transform.rotation.Inverse() * d, new Vector3(1 / s.x, 1 / s.y, 1 / s.z));
+			Vector3 lo = transform.InverseTransformPoint(o) - center, ld = transform.InverseTransformPoint(o + d) - transform.InverseTransformPoint(o);
 			float[] O = { lo.x, lo.y, lo.z }, D = { ld.x, ld.y, ld.z }, H = { size.x / 2, size.y / 2, size.z / 2 };
 			float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
 			float[] n = new float[3];
