@@ -57,7 +57,7 @@ Job(6, "attack: " + p.transform.GetChild(2).name + ", sound " + p.odio.isPlaying
 	+ ", armed " + p.Explosion_obj.name + ", dash " + p.Dmg_on_dash + ", push " + p.velocity_boost_on_impact + ", can_move " + p.can_move
 	+ ", agent stopped " + p.nav.isStopped);
 p.Every_End();
-Job(6, "attack end: can_move " + p.can_move);
+Job(6, "attack end: can_move " + p.can_move + ", agent stopped " + p.nav.isStopped);
 
 shot.SendMessage("OnTriggerEnter", b.GetComponent<BoxCollider>());
 Job(7, "hit: bot life " + b.life + ", energy " + b.Energie + ", invulnerable " + b.invu + ", player combo " + p.combo + ", text "
@@ -92,7 +92,7 @@ p.Mount = s.horse;
 p.Go_Mount();
 string mounted = "isMount " + p.isMount + " max_speed " + p.max_speed;
 p.Dis_Mount();
-Job(13, "mount: " + mounted + "; dismounted: isMount " + p.isMount + " max_speed " + p.max_speed);
+Job(13, "mount: " + mounted + "; dismounted: isMount " + p.isMount + " max_speed " + p.max_speed + " can_move " + p.can_move);
 
 s.horse.transform.position = p.transform.position + p.transform.forward * 0.8f;
 p.meca.Play("move", 0, 0);

@@ -389,6 +389,9 @@ public class Basic_anim : MonoBehaviour {
 	public void Every_End(){
 		onetime = false;
 		can_move = true;
+		if(nav != null){
+		nav.Resume ();
+		}
 		gameObject.BroadcastMessage("ready_to_fight", false,SendMessageOptions.DontRequireReceiver);
 	}
 	
@@ -808,7 +811,7 @@ public class Basic_anim : MonoBehaviour {
 		if(!this.bot){
 			easy.me.life--;
 			easy.me.UIlife.change (easy.me.life);
-			if(life <= 0){
+			if(easy.me.life <= 0){
 				easy.me.finish();
 			}
 		}
@@ -830,7 +833,7 @@ public class Basic_anim : MonoBehaviour {
 		Debug.Log ("Dis_Mount");
 		isMount = false;
 		Mount.SendMessage ("Dis_Mount");
-		can_move = false;
+		can_move = true;
 		max_speed = max_base_speed;
 	}
 	

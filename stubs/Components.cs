@@ -61,6 +61,7 @@ namespace UnityEngine {
 		public bool isStopped;
 		public bool SetDestination(Vector3 target) { destination = target; return true; }
 		public void Stop() { isStopped = true; }
+		public void Resume() { isStopped = false; }
 	}
 
 	public class Rigidbody : Component {

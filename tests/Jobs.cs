@@ -87,6 +87,7 @@ public class Jobs {
 		Assert.Null(GameObject.Find("missile(Clone)"));
 		p.Every_End();
 		Assert.True(p.can_move);
+		Assert.False(p.nav.isStopped);
 	}
 
 	[Fact]
@@ -121,6 +122,9 @@ public class Jobs {
 		Assert.Equal(2, s.round.life);
 		Assert.Equal("♥♥", s.round.UIlife.text);
 		Assert.False(s.round.over);
+		p.takedmgB();
+		p.takedmgB();
+		Assert.True(s.round.over);
 	}
 
 	[Fact]
@@ -174,6 +178,7 @@ public class Jobs {
 		p.Dis_Mount();
 		Assert.Equal("Dis_Mount", horse.told);
 		Assert.Equal(5, p.max_speed);
+		Assert.True(p.can_move);
 	}
 
 	[Fact]
