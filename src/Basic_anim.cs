@@ -289,10 +289,10 @@ public class Basic_anim : MonoBehaviour {
 
 	public void Gold(){
 		Energie = Mathf.Clamp (Energie + 1, 0, 100);
-		Vector3 ddl = transform.position - last_gold;
+		Vector3 moved = transform.position - last_gold;
 		last_gold = transform.position;
 		if(add_score_by_distance){
-		easy.me.score_distance += (int)ddl.magnitude;
+		easy.me.score_distance += (int)moved.magnitude;
 		}
 		}
 
@@ -412,9 +412,9 @@ public class Basic_anim : MonoBehaviour {
 	}
 	
 	public void Shoot(GameObject obj){
-		GameObject mecha =  Instantiate(obj, this.transform.position + shootpos , this.transform.rotation) as GameObject;
-		Destroy (mecha, 1f);
-		mecha.GetComponent<Missile> ().mono = this;
+		GameObject missile =  Instantiate(obj, this.transform.position + shootpos , this.transform.rotation) as GameObject;
+		Destroy (missile, 1f);
+		missile.GetComponent<Missile> ().mono = this;
 	}
 	
 	public void begin_anim(){
@@ -427,8 +427,8 @@ public class Basic_anim : MonoBehaviour {
 		jump_start = pos.y;
 	}
 	
-	public void setboost(float bb){
-		boost = bb;
+	public void setboost(float value){
+		boost = value;
 		Debug.Log("setboot");
 	}
 	
@@ -481,11 +481,11 @@ public class Basic_anim : MonoBehaviour {
 			Instantiate(obj_create_on_hit,transform.position + new Vector3(0,1,0), Quaternion.identity);
 		}
 		if(see_txt){
-		GameObject ddd = Instantiate(Resources.Load("txt_dmg"),transform.position, Quaternion.identity) as GameObject;
-			ddd.GetComponent<txtdmg> ().st = GameManager.me.txt_int(action.pow_atk * GameManager.me.factor_degat_multiple);
+		GameObject txt = Instantiate(Resources.Load("txt_dmg"),transform.position, Quaternion.identity) as GameObject;
+			txt.GetComponent<txtdmg> ().st = GameManager.me.txt_int(action.pow_atk * GameManager.me.factor_degat_multiple);
 			float test2 = easy.me.Calcul_dmg ();
 			if(GameManager.me.factor_degat_multiple != 1){
-				ddd.GetComponent<txtdmg> ().boost = true;
+				txt.GetComponent<txtdmg> ().boost = true;
 			}
 		}
 		// # SI ON EST PAS INVULNERABLE ON PREND LES D#GATS
@@ -510,10 +510,10 @@ public class Basic_anim : MonoBehaviour {
 	}
 
 	public void dmg_explo(Basic_anim action){
-		float hhh = Vector3.Distance(transform.position, action.gameObject.transform.position);
-		hhh = Mathf.Clamp(10-hhh, 0,10);
-		Vector3 direction = (transform.position - action.gameObject.transform.position).normalized * hhh /2;
-		direction.y *= hhh;
+		float force = Vector3.Distance(transform.position, action.gameObject.transform.position);
+		force = Mathf.Clamp(10-force, 0,10);
+		Vector3 direction = (transform.position - action.gameObject.transform.position).normalized * force /2;
+		direction.y *= force;
 		velocity_boost_on_impact += direction;
 		
 		life--;
@@ -577,7 +577,7 @@ public class Basic_anim : MonoBehaviour {
 	
 	public GameObject Target_move;
 	public void bot_now(){
-		var _Target = Startpos;
+		var steer_pos = Startpos;
 
 		float dist = Vector3.Distance (transform.position, Target_move.transform.position);
 		if(dist > 0.5f){
@@ -595,7 +595,7 @@ public class Basic_anim : MonoBehaviour {
 			Startpos = transform.position;
 		}
 
-		_Target.y = 0;
+		steer_pos.y = 0;
 		// Permet de lui faire d#placer
 		bv = 1;
 		if(distance_to_target < zone_aggro){
@@ -603,7 +603,7 @@ public class Basic_anim : MonoBehaviour {
 		}
 		
 		float angleDir = 5;
-		Vector3 relativePos = transform.InverseTransformPoint(_Target);
+		Vector3 relativePos = transform.InverseTransformPoint(steer_pos);
 		
 		float angle = Mathf.Atan2(relativePos.x, relativePos.z) * Mathf.Rad2Deg;
 		
@@ -862,16 +862,16 @@ public class Basic_anim : MonoBehaviour {
 	
 	public void lookme(GameObject tt){
 		if (tt != null && !dead) {
-				Vector3 us = (tt.transform.position - transform.position);
-				us.y = 0;
-				Quaternion rot = Quaternion.LookRotation (us);
+				Vector3 to_target = (tt.transform.position - transform.position);
+				to_target.y = 0;
+				Quaternion rot = Quaternion.LookRotation (to_target);
 				transform.rotation = Quaternion.Lerp (transform.rotation, rot, Time.deltaTime * 4.0f);
 				Vector3 pos = transform.position;
-				Vector3 Target = tt.transform.position;
+				Vector3 target_pos = tt.transform.position;
 				pos.y = 0;
-				Target.y = 0;
+				target_pos.y = 0;
 
-				target_distance = Vector3.Distance (pos, Target);
+				target_distance = Vector3.Distance (pos, target_pos);
 			}
 	}
 	
@@ -943,8 +943,8 @@ public class Basic_anim : MonoBehaviour {
 	}
 
 	public void bot_meca(){
-		foreach(string user in bot_trigger){
-			meca.SetBool (user, false);
+		foreach(string trigger in bot_trigger){
+			meca.SetBool (trigger, false);
 		}
 		meca.SetBool(bot_trigger[Random.Range(0, bot_trigger.Length)],true);
 		Invoke ("bot_meca", Random.Range(this.bot_time.x, this.bot_time.y));
@@ -993,29 +993,29 @@ public class Basic_anim : MonoBehaviour {
 
 
 	public Vector3 direction_vector(Direction_vector direct){
-		Vector3 boost = Vector3.zero;
+		Vector3 direction = Vector3.zero;
 		if(direct == Direction_vector.nothing){
 			
 		} else if (direct ==  Direction_vector.backward){
-			boost = -transform.forward;
+			direction = -transform.forward;
 		} else if (direct ==  Direction_vector.down){
-			boost = -transform.up;
+			direction = -transform.up;
 		}else if (direct ==  Direction_vector.forward){
-			boost = transform.forward;
+			direction = transform.forward;
 		} else if (direct ==  Direction_vector.hit){
 			if(Target != null){
-				boost = (Target.transform.position - transform.position).normalized;
+				direction = (Target.transform.position - transform.position).normalized;
 			}else{
-				boost = transform.forward;
+				direction = transform.forward;
 			}
 		} else if (direct ==  Direction_vector.up){
-			boost = transform.up;
+			direction = transform.up;
 		}else if (direct ==  Direction_vector.right){
-			boost = transform.right;
+			direction = transform.right;
 		}else if (direct ==  Direction_vector.left){
-			boost = -transform.right;
+			direction = -transform.right;
 		}
-		return boost;
+		return direction;
 		
 	}
 
