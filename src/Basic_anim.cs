@@ -227,11 +227,6 @@ public class Basic_anim : MonoBehaviour {
 		if (gameObject.GetComponent<NavMeshAgent> () != null) {
 			nav = gameObject.GetComponent<NavMeshAgent> ();
 		}
-		// calcul positon 10m
-		Vector3 vv = this.transform.position;
-		vv += this.transform.forward * 10f;
-		vv.y = 1.5f;
-
 		if(bot){
 			if (boss == false) {
 				life = GameManager.me.Calcul (cc.Bot_life);
@@ -307,9 +302,9 @@ public class Basic_anim : MonoBehaviour {
 		}else{
 			Vector3 currfake = Random.insideUnitSphere * 1f;
 			currfake.y = 0.0f;
-			fake_target.transform.position = currfake;
+			fake_target.position = currfake;
 			currfake = easy.me.hit_the_ground(fake_target.gameObject);
-			fake_target.transform.position = currfake;
+			fake_target.position = currfake;
 			Target = fake_target.gameObject;
 		}
 	}
@@ -351,8 +346,7 @@ public class Basic_anim : MonoBehaviour {
 			Anim m = toutletemps;
 			Debug.Log(gameObject.name + "ATK" + m.ready);
 			if(m.attackFX != null){
-				Vector3  pos = this.transform.position;
-				GameObject obj =  Instantiate(m.attackFX, pos,this.transform.rotation) as GameObject;
+				GameObject obj =  Instantiate(m.attackFX, this.transform.position,this.transform.rotation) as GameObject;
 				obj.transform.parent = this.transform;
 				Destroy(obj, 1.5f);
 			}
@@ -399,13 +393,13 @@ public class Basic_anim : MonoBehaviour {
 	public void Explosion(GameObject expl){
 		// Création de l'explosion FX
 		Debug.Log("Explosion");
-		GameObject obj2 =  Instantiate(expl, transform.position, Quaternion.identity) as GameObject;
+		Instantiate(expl, transform.position, Quaternion.identity);
 		
 		RaycastHit[] Hits = Physics.SphereCastAll (transform.position, 15, transform.up, 15);
 		for(int i =0; i < Hits.Length;i++)
 		{
 			if(Hits[i].collider.gameObject != gameObject){
-				Hits[i].collider.gameObject.transform.gameObject.SendMessage ("dmg_explo", this,SendMessageOptions.DontRequireReceiver);
+				Hits[i].collider.gameObject.SendMessage ("dmg_explo", this,SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		
@@ -423,8 +417,7 @@ public class Basic_anim : MonoBehaviour {
 	
 	public void Jump_Start(){
 		Debug.Log ("Jump_Start");
-		var pos  = transform.position;
-		jump_start = pos.y;
+		jump_start = transform.position.y;
 	}
 	
 	public void setboost(float value){
@@ -437,9 +430,7 @@ public class Basic_anim : MonoBehaviour {
 		var currentState = meca.GetCurrentAnimatorStateInfo (0);
 		var time = currentState.normalizedTime % currentState.length;
 		
-		Vector3 pos  = transform.position;
 		jump_me = Jump_curve.Evaluate(time);
-		pos.y = jump_start + jump_me;
 		Debug.Log("currentState.length" + this.jump_me);
 		if(OnGroud == false || time < 0.3f){
 			if(time > 0.05f){
@@ -472,7 +463,7 @@ public class Basic_anim : MonoBehaviour {
 			select_action(action.make);
 		action.combo++;
 		this.combo = 0;
-		velocity_boost_on_impact = (transform.position - action.gameObject.transform.position).normalized * action.Velo_on_dash;
+		velocity_boost_on_impact = (transform.position - action.transform.position).normalized * action.Velo_on_dash;
 		action.Velo_on_dash = 0;
 
 		Debug.Log(this.gameObject.name + "TaKEDMG" + velocity_boost_on_impact);
@@ -483,7 +474,6 @@ public class Basic_anim : MonoBehaviour {
 		if(see_txt){
 		GameObject txt = Instantiate(Resources.Load("txt_dmg"),transform.position, Quaternion.identity) as GameObject;
 			txt.GetComponent<txtdmg> ().st = GameManager.me.txt_int(action.pow_atk * GameManager.me.factor_degat_multiple);
-			float test2 = easy.me.Calcul_dmg ();
 			if(GameManager.me.factor_degat_multiple != 1){
 				txt.GetComponent<txtdmg> ().boost = true;
 			}
@@ -510,9 +500,9 @@ public class Basic_anim : MonoBehaviour {
 	}
 
 	public void dmg_explo(Basic_anim action){
-		float force = Vector3.Distance(transform.position, action.gameObject.transform.position);
+		float force = Vector3.Distance(transform.position, action.transform.position);
 		force = Mathf.Clamp(10-force, 0,10);
-		Vector3 direction = (transform.position - action.gameObject.transform.position).normalized * force /2;
+		Vector3 direction = (transform.position - action.transform.position).normalized * force /2;
 		direction.y *= force;
 		velocity_boost_on_impact += direction;
 		
@@ -608,7 +598,7 @@ public class Basic_anim : MonoBehaviour {
 		float angle = Mathf.Atan2(relativePos.x, relativePos.z) * Mathf.Rad2Deg;
 		
 		// We can now move based on the angle of our target.
-		float turn = Mathf.Clamp(angle * angleDir, -1, 1) * Mathf.Sign(1);
+		float turn = Mathf.Clamp(angle * angleDir, -1, 1);
 		
 			bh = turn;
 			if(distance_to_target < zone_aggro){
@@ -645,7 +635,7 @@ public class Basic_anim : MonoBehaviour {
 			if(Mathf.Abs(bh) + Mathf.Abs(bv) != 0f){
 				directionVector = new Vector3(bh, 0, bv);
 				Quaternion look = Quaternion.LookRotation(directionVector);
-				Vector3 angles = look.eulerAngles + new Vector3(0, Camera.main.gameObject.transform.eulerAngles.y, 0);
+				Vector3 angles = look.eulerAngles + new Vector3(0, Camera.main.transform.eulerAngles.y, 0);
 				if(!dead){
 					transform.eulerAngles = angles;
 				}
@@ -748,8 +738,7 @@ public class Basic_anim : MonoBehaviour {
 			Gravit.y = jump_me;
 		}
 		
-		float wapp = 0.333f * Time.deltaTime;
-		boost = Mathf.Lerp (boost, 0, wapp);
+		boost = Mathf.Lerp (boost, 0, 0.333f * Time.deltaTime);
 		velocity_boost_on_impact = Vector3.MoveTowards (velocity_boost_on_impact, Vector3.zero, Time.deltaTime);
 		velocity = Vector3.Lerp (velocity, new_velocity, Time.deltaTime * 20);
 
@@ -880,7 +869,7 @@ public class Basic_anim : MonoBehaviour {
 	
 	public bool check_player(Vector3 pos, Vector3 look){
 		bool ok = false;
-		RaycastHit hit = new RaycastHit();
+		RaycastHit hit;
 		int layerMask =  256;
 		
 		if (Physics.Raycast(pos, look, out hit, 100, layerMask)){
@@ -897,9 +886,9 @@ public class Basic_anim : MonoBehaviour {
 	}
 	
 	public int select_action(string select){
-		if(select.ToString() != "no"){
+		if(select != "no"){
 		for(int i =0; i < Action.Count; i++){
-			if(Action [i].mode == (Imake)System.Enum.Parse(typeof(Imake), string.Empty + select)){
+			if(Action [i].mode == (Imake)System.Enum.Parse(typeof(Imake), select)){
 				return i;
 			}
 		}
