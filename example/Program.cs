@@ -102,7 +102,7 @@ p.SendMessage("OnTriggerEnter", s.horse.GetComponent<BoxCollider>());
 string touched = p.Colliderhit.name;
 p.SendMessage("OnControllerColliderHit", new ControllerColliderHit{ gameObject = s.ground, normal = Vector3.up });
 p.rig.velocity = Vector3.one;
-p.SendMessage("OnColliderStay", new Collision{ gameObject = s.horse });
+p.SendMessage("OnCollisionStay", new Collision{ gameObject = s.horse });
 p.setboost(2);
 Job(14, "sensing: agent to " + p.nav.destination + ", ahead " + p.hit_forward_obj.name + ", on ground " + p.OnGroud
 	+ ", sees player " + p.check_player(s.horse.transform.position + Vector3.up, p.transform.position - s.horse.transform.position)

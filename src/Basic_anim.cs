@@ -842,7 +842,7 @@ public class Basic_anim : MonoBehaviour {
 		Colliderhit = null;
 	}
 	
-	public void OnColliderStay(Collision Other){
+	public void OnCollisionStay(Collision Other){
 		if(Other.gameObject.tag == "Cheval"){
 			rig.velocity = Vector3.zero;
 			rig.angularVelocity = Vector3.zero;

@@ -199,7 +199,7 @@ public class Jobs {
 		p.SendMessage("OnControllerColliderHit", new ControllerColliderHit{ gameObject = s.ground, normal = Vector3.up });
 		Assert.True(p.surfaceNormal.y > 0);
 		p.rig.velocity = Vector3.one;
-		p.SendMessage("OnColliderStay", new Collision{ gameObject = s.horse });
+		p.SendMessage("OnCollisionStay", new Collision{ gameObject = s.horse });
 		Assert.Equal(0, p.rig.velocity.magnitude);
 		Assert.Equal(1, p.select_action("atk"));
 		p.setboost(2);
