@@ -29,10 +29,10 @@ s.round.inpot[0].v = -1;
 Scene.Run(1f);
 Job(4, "movement: walked from " + from + " to " + p.transform.position + ", animator Vertical " + p.meca.GetFloat("Vertical"));
 p.strafe = true;
-s.round.inpot[0] = new easy.Inpot{ h = 1 };
+s.round.inpot[0] = new easy.Stick{ h = 1 };
 Scene.Run(0.1f);
 Job(4, "strafe: turned to " + p.transform.eulerAngles.y + " degrees");
-s.round.inpot[0] = new easy.Inpot();
+s.round.inpot[0] = new easy.Stick();
 
 string first = b.Target.name;
 b.Target_move.transform.position = b.transform.position;

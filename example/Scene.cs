@@ -29,7 +29,7 @@ public class Scene {
 		round = new GameObject("easy").AddComponent<easy>();
 		round.UIlife = round.gameObject.AddComponent<UIlife>();
 		round.hit_pos = Thing("hit_pos", "Untagged", Vector3.zero);
-		round.inpot = new easy.Inpot[]{ new easy.Inpot() };
+		round.inpot = new easy.Stick[]{ new easy.Stick() };
 		ball_game = new GameObject("sport").AddComponent<sport>();
 		ball_game.ball = Thing("ball", "Untagged", new Vector3(10, 0, 10)).transform;
 		ball_game.equip = new sport.Equip[]{

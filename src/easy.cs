@@ -10,12 +10,12 @@ public class easy : MonoBehaviour {
 	public UIlife UIlife;
 	public GameObject hit_pos;
 	// L'entrée de chaque joueur, par Basic_anim.iam
-	public Inpot[] inpot;
+	public Stick[] inpot;
 	public int bot_killed;
 	public bool over;
 
 	[System.Serializable]
-	public class Inpot{
+	public class Stick{
 		public float h;
 		public float v;
 	}
